@@ -465,11 +465,11 @@ namespace ControlLibrary
             // press flag, so one press starts at most one drag.
             if (m_isMouseDown)
             {
+                m_isMouseDown = false;
                 if (m_theActiveItem != null)
                 {
                     DoDragDrop(m_theActiveItem, DragDropEffects.Copy | DragDropEffects.Move);
                 }
-                m_isMouseDown = false;
             }
             else
             {

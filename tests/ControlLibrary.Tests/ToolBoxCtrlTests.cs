@@ -10,6 +10,7 @@ public class ToolBoxCtrlTests
     {
         public void Press(int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 5, y, 0)); }
         public void Wheel(int delta) { OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, 5, 5, delta)); }
+        public void MoveMouse() { OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, 5, 30, 0)); }
     }
 
     [Fact]
@@ -83,5 +84,52 @@ public class ToolBoxCtrlTests
     public void PreviewImageIsTheToolboxIcon()
     {
         Assert.Equal(new Size(16, 16), new ToolBoxCtrl().GetPreviewImage(typeof(UILine)).Size);
+    }
+
+    [Fact]
+    public void DraggingARowHandsItsToolboxItemToTheDropTarget()
+    {
+        var form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(0, 0), Size = new Size(300, 200) };
+        var box = new TestToolBox { Dock = DockStyle.Left, Width = 100 };
+        box.AddItem(typeof(UILine));
+        var target = new Panel { Dock = DockStyle.Fill, AllowDrop = true };
+        form.Controls.Add(target);
+        form.Controls.Add(box);
+        object dropped = null;
+        bool isOver = false;
+        target.DragOver += (sender, e) => { e.Effect = DragDropEffects.Copy; isOver = true; };
+        target.DragDrop += (sender, e) => dropped = e.Data.GetData(typeof(System.Drawing.Design.ToolboxItem));
+        bool isFirstQuery = true, isMoving = false, isSecondDrag = false;
+        box.QueryContinueDrag += (sender, e) =>
+        {
+            if (isMoving)
+            {
+                isSecondDrag = true;
+                e.Action = DragAction.Cancel;
+            }
+            else if (isFirstQuery)
+            {
+                // Under Mono the drag loop hands mouse moves on to the toolbox: they start no second drag.
+                isFirstQuery = false;
+                isMoving = true;
+                Cursor.Position = target.PointToScreen(new Point(60, 60));
+                box.MoveMouse();
+                isMoving = false;
+            }
+            else if (isOver)
+            {
+                e.Action = DragAction.Drop;
+            }
+        };
+        form.Show();
+        Application.DoEvents();
+        Cursor.Position = target.PointToScreen(new Point(50, 50));
+
+        box.Press(25);
+        box.MoveMouse();
+        Application.DoEvents();
+        form.Close();
+        Assert.False(isSecondDrag);
+        Assert.Same(box.Items[1], dropped);
     }
 }
