@@ -10,7 +10,7 @@ public class ToolBoxCtrlTests
     {
         public void Press(int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 5, y, 0)); }
         public void Wheel(int delta) { OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, 5, 5, delta)); }
-        public void MoveMouse() { OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, 5, 30, 0)); }
+        public void MoveMouse(int y) { OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, 5, y, 0)); }
     }
 
     [Fact]
@@ -69,21 +69,25 @@ public class ToolBoxCtrlTests
     }
 
     [Fact]
-    public void PaintsRowsWithTheSelectedOneShaded()
+    public void PaintsRowsWithTheSelectedOneShadedAndTheHoveredOneHighlighted()
     {
-        var box = new ToolBoxCtrl { Size = new Size(120, 60) };
+        var box = new TestToolBox { Size = new Size(120, 80) };
+        box.AddItem(typeof(UILine));
         box.AddItem(typeof(UILine));
         box.SelectedItem = box.Items[1];
-        var bmp = new Bitmap(120, 60);
-        box.DrawToBitmap(bmp, new Rectangle(0, 0, 120, 60));
-        Assert.Equal(Color.FromArgb(193, 210, 238).ToArgb(), bmp.GetPixel(110, 30).ToArgb());
+        box.MoveMouse(45);
+        var bmp = new Bitmap(120, 80);
+        box.DrawToBitmap(bmp, new Rectangle(0, 0, 120, 80));
         Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(110, 10).ToArgb());
+        Assert.Equal(Color.FromArgb(193, 210, 238).ToArgb(), bmp.GetPixel(110, 30).ToArgb());
+        Assert.Equal(Color.FromArgb(225, 230, 232).ToArgb(), bmp.GetPixel(110, 50).ToArgb());
     }
 
     [Fact]
     public void PreviewImageIsTheToolboxIcon()
     {
         Assert.Equal(new Size(16, 16), new ToolBoxCtrl().GetPreviewImage(typeof(UILine)).Size);
+        Assert.Null(new ToolBoxCtrl().GetPreviewImage(null));
     }
 
     [Fact]
@@ -113,7 +117,7 @@ public class ToolBoxCtrlTests
                 isFirstQuery = false;
                 isMoving = true;
                 Cursor.Position = target.PointToScreen(new Point(60, 60));
-                box.MoveMouse();
+                box.MoveMouse(30);
                 isMoving = false;
             }
             else if (isOver)
@@ -126,7 +130,7 @@ public class ToolBoxCtrlTests
         Cursor.Position = target.PointToScreen(new Point(50, 50));
 
         box.Press(25);
-        box.MoveMouse();
+        box.MoveMouse(30);
         Application.DoEvents();
         form.Close();
         Assert.False(isSecondDrag);
