@@ -45,7 +45,7 @@ public class ToolBoxCtrlTests
     }
 
     [Fact]
-    public void WheelScrollsByRowsClampedAtTop()
+    public void WheelScrollsByRowsClampedAndResizeGoesBackToTop()
     {
         var box = new TestToolBox { Size = new Size(100, 40) };
         box.AddItem(typeof(UILine));
