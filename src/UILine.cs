@@ -208,12 +208,12 @@ namespace ControlLibrary
                 {
                     // Setting the long side first and then the thickness goes through
                     // SetBoundsCore each time, which pins the thickness anyway.
-                    Height = (int)value;
+                    Height = value;
                     Width = m_nLineLength;
                 }
                 else
                 {
-                    Width = (int)value;
+                    Width = value;
                     Height = m_nLineLength;
                 }
                 Invalidate();
