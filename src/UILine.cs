@@ -30,14 +30,14 @@ namespace ControlLibrary
         #region 变量定义
         string m_strDisplayName;
         string m_strDisplayText = "分隔线";
-        int m_nLineLength = 2;
+        int m_nLineThickness = 2;
         UILineLineBorderStyle m_theLineBorderStyle;
         UILineLineStyle m_theLineStyle;
         #endregion
 
         #region 构造函数
         /// <summary>
-        /// The line's thickness is always m_nLineLength; SetBoundsCore forces it on every resize,
+        /// The line's thickness is always m_nLineThickness; SetBoundsCore forces it on every resize,
         /// so Height here only picks the 2-pixel thickness for the default horizontal line.
         /// </summary>
         public UILine()
@@ -51,7 +51,7 @@ namespace ControlLibrary
             LineStyle = UILineLineStyle.HorizontallyLine;
             LineBorderStyle = UILineLineBorderStyle.Line3D;
             BackColor = Color.Transparent;
-            Height = m_nLineLength;
+            Height = m_nLineThickness;
             AutoSize = false;
         }
         #endregion
@@ -93,11 +93,11 @@ namespace ControlLibrary
         {
             if (LineStyle == UILineLineStyle.HorizontallyLine)
             {
-                base.SetBoundsCore(x, y, width, m_nLineLength, specified);
+                base.SetBoundsCore(x, y, width, m_nLineThickness, specified);
             }
             else
             {
-                base.SetBoundsCore(x, y, m_nLineLength, height, specified);
+                base.SetBoundsCore(x, y, m_nLineThickness, height, specified);
             }
         }
         /// <summary>
@@ -209,12 +209,12 @@ namespace ControlLibrary
                     // Setting the long side first and then the thickness goes through
                     // SetBoundsCore each time, which pins the thickness anyway.
                     Height = value;
-                    Width = m_nLineLength;
+                    Width = m_nLineThickness;
                 }
                 else
                 {
                     Width = value;
-                    Height = m_nLineLength;
+                    Height = m_nLineThickness;
                 }
                 Invalidate();
             }
