@@ -269,8 +269,8 @@ namespace ControlLibrary
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("Pointer", resourceCulture);
-                return (System.Drawing.Bitmap)obj2;
+                object obj = ResourceManager.GetObject("Pointer", resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
     }
