@@ -598,7 +598,7 @@ namespace ControlLibrary
                 {
                     if ((Ret & eTemp) == eTemp)
                     {
-                        Ret -= (int)eTemp;
+                        Ret -= eTemp;
                     }
                 }
             }
